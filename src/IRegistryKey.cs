@@ -21,9 +21,9 @@ namespace Telravio.Common.Abstractions
         IRegistryKey OpenSubKey(string name, bool writable = false);
         IRegistryKey OpenSubKey(string name, RegistryKeyPermissionCheck permissionCheck);
         /// <summary>
-        /// Wrapped keys inherit the underlying RegistryKey behaviour for these defaults.
+        /// A key created by name alone is writable, the same as RegistryKey.CreateSubKey(name).
         /// </summary>
-        IRegistryKey CreateSubKey(string name, bool writable = false);
+        IRegistryKey CreateSubKey(string name, bool writable = true);
         IRegistryKey CreateSubKey(string name, RegistryKeyPermissionCheck permissionCheck);
         void DeleteSubKey(string name, bool throwOnMissingSubKey = false);
         void DeleteSubKeyTree(string subkey, bool throwOnMissingSubKey = false);

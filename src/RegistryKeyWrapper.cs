@@ -49,7 +49,7 @@ namespace Telravio.Common.Abstractions
         /// <summary>
         /// The wrapper does not track the child it returns; the caller owns it and must dispose it.
         /// </summary>
-        public IRegistryKey CreateSubKey(string name, bool writable = false) => RegistryKeyWrapper.Wrap(_key.CreateSubKey(name, writable));
+        public IRegistryKey CreateSubKey(string name, bool writable = true) => RegistryKeyWrapper.Wrap(_key.CreateSubKey(name, writable));
 
         public IRegistryKey CreateSubKey(string name, RegistryKeyPermissionCheck permissionCheck) => RegistryKeyWrapper.Wrap(_key.CreateSubKey(name, permissionCheck));
 

@@ -70,6 +70,8 @@ namespace Telravio.Common.Abstractions.Tests
             {
                 key.CreateSubKey(@"child\grand").Dispose();
                 key.CreateSubKey("other").Dispose();
+                // CreateSubKey(name) must ask for a writable key, as RegistryKey's does; Mono ignores the flag.
+                Assert.Equal(true, typeof(IRegistryKey).GetMethod("CreateSubKey", new[] { typeof(string), typeof(bool) }).GetParameters()[1].DefaultValue);
                 Assert.Equal(new[] { "child", "other" }, key.GetSubKeyNames().OrderBy(n => n));
                 Assert.Null(key.OpenSubKey("missing"));
                 Assert.Null(key.OpenSubKey("missing", RegistryKeyPermissionCheck.ReadSubTree));
