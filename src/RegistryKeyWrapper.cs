@@ -1,4 +1,3 @@
-using Telravio.Common.Abstractions;
 using Microsoft.Win32;
 using System;
 
