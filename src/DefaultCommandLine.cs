@@ -15,13 +15,13 @@ namespace Telravio.Common.Abstractions
             process.Start();
 
             // RunAs cannot redirect with UseShellExecute on, so it takes the empty-string branch.
-            var str = startInfo.RedirectStandardOutput ? process.StandardOutput.ReadToEnd() : string.Empty;
+            var output = startInfo.RedirectStandardOutput ? process.StandardOutput.ReadToEnd() : string.Empty;
 
             process.WaitForExit();
 
             process.Close();
 
-            return str;
+            return output;
         }
 
         /// <summary>
