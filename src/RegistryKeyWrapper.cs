@@ -41,16 +41,16 @@ namespace Telravio.Common.Abstractions
         /// <summary>
         /// Keeps a missing subkey as null instead of raising an error.
         /// </summary>
-        public IRegistryKey OpenSubKey(string name, bool writable = false) => RegistryKeyWrapper.Wrap(_key.OpenSubKey(name, writable));
+        public IRegistryKey OpenSubKey(string name, bool writable = false) => Wrap(_key.OpenSubKey(name, writable));
 
         public IRegistryKey OpenSubKey(string name, RegistryKeyPermissionCheck permissionCheck) => Wrap(_key.OpenSubKey(name, permissionCheck));
 
         /// <summary>
         /// The wrapper does not track the child it returns; the caller owns it and must dispose it.
         /// </summary>
-        public IRegistryKey CreateSubKey(string name, bool writable = true) => RegistryKeyWrapper.Wrap(_key.CreateSubKey(name, writable));
+        public IRegistryKey CreateSubKey(string name, bool writable = true) => Wrap(_key.CreateSubKey(name, writable));
 
-        public IRegistryKey CreateSubKey(string name, RegistryKeyPermissionCheck permissionCheck) => RegistryKeyWrapper.Wrap(_key.CreateSubKey(name, permissionCheck));
+        public IRegistryKey CreateSubKey(string name, RegistryKeyPermissionCheck permissionCheck) => Wrap(_key.CreateSubKey(name, permissionCheck));
 
         public void DeleteSubKey(string name, bool throwOnMissingSubKey = false) => _key.DeleteSubKey(name, throwOnMissingSubKey);
 
